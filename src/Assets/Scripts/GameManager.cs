@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace Amnesia
+{
+    [Serializable]
+    public class GameObjectList
+    {
+        public GameObject[] outfit;
+    }
+}

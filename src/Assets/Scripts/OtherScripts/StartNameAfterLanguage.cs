@@ -1,0 +1,35 @@
+using UnityEngine;
+
+using Amnesia;
+
+namespace Amnesia
+{
+    public class StartNameAfterLanguage : MonoBehaviour
+    {
+        public MenuManager menuManager;
+
+        public Animator insertName;
+        public Animator startLanguage;
+
+        bool enableInsertName = true;
+
+        public void OpenNameAfterLanguage(bool t)
+        {
+            enableInsertName = t;
+        }
+
+        public void LanguageChosen()
+        {
+            if (enableInsertName)
+            {
+                menuManager.PlayOpenAnimation(insertName);
+            }
+            else
+            {
+                menuManager.PlayStopSingleAnimaton(startLanguage);
+            }
+           
+
+        }
+    }
+}

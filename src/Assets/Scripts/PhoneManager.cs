@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace Amnesia
+{
+public class PhoneManager : MonoBehaviour {
+
+	public GameObject inCallPhone;
+	public GameObject callPhone;
+
+	public void InCall(bool talking)
+	{
+		inCallPhone.SetActive (talking);
+		callPhone.SetActive (!talking);
+	}
+}
+}

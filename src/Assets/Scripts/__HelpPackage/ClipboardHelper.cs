@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Amnesia
+{
+	public class ClipboardHelper {
+		public static string clipBoard {
+			get
+			{
+				return GUIUtility.systemCopyBuffer;
+			}
+			set 
+			{
+				GUIUtility.systemCopyBuffer = value;
+			}
+		}
+	}
+}
