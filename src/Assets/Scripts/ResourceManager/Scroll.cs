@@ -5,7 +5,6 @@ using UnityEngine.UI;
 
 using Amnesia;
 using TMPro;
-using DoozyUI;
 
 namespace Amnesia
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
-using DoozyUI;
 using UnityEngine.SceneManagement;
 
 using Amnesia;
