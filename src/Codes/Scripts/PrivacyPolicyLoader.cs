@@ -93,12 +93,15 @@ public class PrivacyPolicyLoader : MonoBehaviour
 
     public void DisablePanel()
     {
-
+        privacyPanel.alpha = 0;
+        privacyPanel.interactable = false;
+        privacyPanel.blocksRaycasts = false;
     }
     public void EnablePanel()
     {
-
-
+        privacyPanel.alpha = 1;
+        privacyPanel.interactable = true;
+        privacyPanel.blocksRaycasts = true;
     }
 
     public void GoToSitePrivacyPolicy()

@@ -83,6 +83,12 @@ namespace UnityEngine
         public static void LoadSceneNow(string name)
         {
             sceneToLoad = null;
+            Action build = SceneBuilder?.Invoke(name);
+            if (build == null)
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
             foreach (GameObject go in new List<GameObject>(roots))
             {
                 if (!go.keptOnLoad)
@@ -90,14 +96,7 @@ namespace UnityEngine
                     DestroyNow(go);
                 }
             }
-            Action build = SceneBuilder?.Invoke(name);
-            if (build == null)
-            {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-                return;
-            }
             ActiveSceneName = name;
-            int firstNew = roots.Count;
             building = true;
             try
             {

@@ -122,6 +122,7 @@ public class AplicationOptionController : MonoBehaviour
 
     public void RateApp()
     {
+        Amnesia.Aplikacija.Instance.Rate();
     }
 
 
