@@ -67,17 +67,37 @@ namespace Player
             return lines;
         }
 
+        // a full-screen image on the screen takes the taps on all that its canvas drew before it
+        static bool Blocks(GameObject go)
+        {
+            RectTransform rect = (RectTransform)go.transform;
+            Image image = go.GetComponent<Image>();
+            return image != null && image.raycastTarget && rect.anchorMin == Vector2.zero && rect.anchorMax == new Vector2(1, 1)
+                && Mathf.Abs(rect.anchoredPosition.y) < UnityEngine.Screen.height && Visible(go, true);
+        }
+
         /// <summary>The buttons that a tap would press now.</summary>
         public static List<Button> Buttons()
         {
             List<Button> buttons = new List<Button>();
-            foreach (GameObject go in Objects())
+            foreach (GameObject root in Engine.Roots)
             {
-                Button button = go.GetComponent<Button>();
-                if (button != null && button.interactable && Visible(go, true))
+                List<GameObject> drawn = new List<GameObject>();
+                Collect(root, drawn);
+                List<Button> reachable = new List<Button>();
+                foreach (GameObject go in drawn)
                 {
-                    buttons.Add(button);
+                    if (Blocks(go))
+                    {
+                        reachable.Clear();
+                    }
+                    Button button = go.GetComponent<Button>();
+                    if (button != null && button.interactable && Visible(go, true))
+                    {
+                        reachable.Add(button);
+                    }
                 }
+                buttons.AddRange(reachable);
             }
             return buttons;
         }

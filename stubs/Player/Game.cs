@@ -14,8 +14,10 @@ namespace Player
             {
                 case "MainMenu":
                     return MainMenuScene.Build;
+                case "EndMenu":
+                    return EndMenuScene.Build;
                 default:
-                    return null;
+                    return name.StartsWith("scene_") ? StoryScene.Build : null;
             }
         }
 

@@ -52,6 +52,15 @@ namespace Player
             return image;
         }
 
+        // a full-screen image: it hides the taps on what is drawn before it while it shows
+        public static Image Cover(GameObject go)
+        {
+            RectTransform rect = (RectTransform)go.transform;
+            rect.anchorMin = Vector2.zero;
+            rect.anchorMax = new Vector2(1, 1);
+            return Image(go);
+        }
+
         public static Sprite Sprite(string name)
         {
             return UnityEngine.Sprite.Create(new Texture2D(1, 1) { name = name }, new Rect(0, 0, 1, 1), Vector2.zero);
@@ -126,14 +135,20 @@ namespace Player
             return new AnimationEvent { functionName = function, argument = argument };
         }
 
-        // a menu panel: hidden (alpha 0) until its animator's "isOpen" opens it
-        public static Animator Panel(GameObject go, params AnimationEvent[] closedEvents)
+        // a full-screen menu panel: hidden (alpha 0) until its animator's "isOpen" opens it
+        public static Animator Panel(GameObject go)
         {
-            CanvasGroup group = Add<CanvasGroup>(go);
-            group.alpha = 0;
+            Cover(go);
+            return Fade(go);
+        }
+
+        // hidden (alpha 0) until its animator's "isOpen" opens it
+        public static Animator Fade(GameObject go)
+        {
+            Add<CanvasGroup>(go).alpha = 0;
             AnimationClip open = Clip("Open", "isOpen", true, 0.25f);
             open.alpha = 1;
-            AnimationClip closed = Clip("Closed", "isOpen", false, 0.25f, closedEvents);
+            AnimationClip closed = Clip("Closed", "isOpen", false, 0.25f);
             closed.alpha = 0;
             return Animator(go, open, closed);
         }

@@ -87,7 +87,7 @@ namespace Player
             scena.btnRestore = Button(mainMenu, "RestoreBtn", Call(aplikacija, "Restore"));
             Button(mainMenu, "LikeUsBtn", Call(likeUsOpener, "OpenCloseLikeUs"));
             GameObject likeUs = Node(mainMenu, "LikeUs");
-            likeUsOpener.likeUsAnimator = Panel(likeUs);
+            likeUsOpener.likeUsAnimator = Fade(likeUs);
             Button(likeUs, "Facebook", Call(aplikacija, "LikeUsOnFacebook"));
             Button(likeUs, "Youtube", Call(aplikacija, "LikeUsOnYoutube"));
             Button(likeUs, "Twitter", Call(aplikacija, "LikeUsOnTwitter"));
@@ -197,6 +197,7 @@ namespace Player
 
             // privacy policy
             GameObject privacy = Node(canvas, "Privacy");
+            Cover(privacy);
             PrivacyPolicyLoader privacyLoader = Add<PrivacyPolicyLoader>(privacy);
             privacyLoader.privacyPanel = Add<CanvasGroup>(privacy);
             privacyLoader.privacyPolicyTitleText = Tmp(privacy, "Title");

@@ -52,6 +52,8 @@ namespace Player
                 }
                 Settle();
             }
+            // the app goes to the background before it ends, as on a phone
+            Engine.Pause(true);
             PlayerPrefs.Save();
             return 0;
         }

@@ -377,6 +377,8 @@ namespace UnityEngine
             to.localPosition = from.localPosition;
             to.localScale = from.localScale;
             to.localEulerAngles = from.localEulerAngles;
+            to.anchorMin = from.anchorMin;
+            to.anchorMax = from.anchorMax;
             to.pivot = from.pivot;
             to.sizeDelta = from.sizeDelta;
             map[from] = to;

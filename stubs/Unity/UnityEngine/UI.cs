@@ -6,6 +6,7 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
+        public bool raycastTarget = true;
         Material customMaterial;
         Material defaultMaterial;
 
