@@ -16,6 +16,10 @@ namespace Player
                     return MainMenuScene.Build;
                 case "EndMenu":
                     return EndMenuScene.Build;
+                case "EditorCharacter":
+                    return EditorScene.Build;
+                case "UnityChan":
+                    return UnityChanScene.Build;
                 default:
                     return name.StartsWith("scene_") ? StoryScene.Build : null;
             }
