@@ -80,11 +80,6 @@ namespace UnityEngine
             floats[propertyName] = value;
         }
 
-        public float GetFloat(string propertyName)
-        {
-            return floats.TryGetValue(propertyName, out float value) ? value : 0;
-        }
-
         internal override Object CloneAsset()
         {
             return new Material(this);

@@ -66,11 +66,6 @@ namespace UnityEngine.Events
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument, hasArgument = true });
         }
 
-        public int GetPersistentEventCount()
-        {
-            return persistentCalls.Count;
-        }
-
         public void SetPersistentListenerState(int index, UnityEventCallState state)
         {
             persistentCalls[index].callState = state;

@@ -113,11 +113,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity
-        {
-            get { return new Quaternion(0, 0, 0, 1); }
-        }
-
         public static Quaternion Euler(Vector3 euler)
         {
             double toRad = Math.PI / 360;
