@@ -33,30 +33,11 @@ namespace Player
             return true;
         }
 
-        static IEnumerable<GameObject> Objects()
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject root in Engine.Roots)
-            {
-                Collect(root, result);
-            }
-            return result;
-        }
-
-        static void Collect(GameObject go, List<GameObject> result)
-        {
-            result.Add(go);
-            foreach (Transform child in go.transform)
-            {
-                Collect(child.gameObject, result);
-            }
-        }
-
         /// <summary>The visible texts, as "path: text".</summary>
         public static List<string> Texts()
         {
             List<string> lines = new List<string>();
-            foreach (GameObject go in Objects())
+            foreach (GameObject go in Engine.AllObjects(false))
             {
                 string text = go.GetComponent<TextMeshProUGUI>()?.text ?? go.GetComponent<Text>()?.text;
                 if (!string.IsNullOrEmpty(text) && Visible(go, false))
@@ -80,25 +61,25 @@ namespace Player
         public static List<Button> Buttons()
         {
             List<Button> buttons = new List<Button>();
-            foreach (GameObject root in Engine.Roots)
+            List<Button> reachable = new List<Button>();
+            foreach (GameObject go in Engine.AllObjects(false))
             {
-                List<GameObject> drawn = new List<GameObject>();
-                Collect(root, drawn);
-                List<Button> reachable = new List<Button>();
-                foreach (GameObject go in drawn)
+                if (go.transform.parent == null)
                 {
-                    if (Blocks(go))
-                    {
-                        reachable.Clear();
-                    }
-                    Button button = go.GetComponent<Button>();
-                    if (button != null && button.interactable && Visible(go, true))
-                    {
-                        reachable.Add(button);
-                    }
+                    buttons.AddRange(reachable);
+                    reachable.Clear();
                 }
-                buttons.AddRange(reachable);
+                if (Blocks(go))
+                {
+                    reachable.Clear();
+                }
+                Button button = go.GetComponent<Button>();
+                if (button != null && button.interactable && Visible(go, true))
+                {
+                    reachable.Add(button);
+                }
             }
+            buttons.AddRange(reachable);
             return buttons;
         }
 

@@ -186,7 +186,8 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- objects
 
-        internal static IEnumerable<GameObject> AllObjects(bool activeOnly)
+        /// <summary>Every object of the scene (or only the active ones), each root followed by its children in sibling order.</summary>
+        public static IEnumerable<GameObject> AllObjects(bool activeOnly)
         {
             List<GameObject> result = new List<GameObject>();
             foreach (GameObject root in roots)
@@ -349,12 +350,9 @@ namespace UnityEngine
                             CopyFields(from, (Component)pair.Value, map);
                         }
                     }
-                    RectTransform sourceTransform = (RectTransform)source.transform;
-                    RectTransform copyTransform = (RectTransform)copy.transform;
-                    copyTransform.localPosition = sourceTransform.localPosition;
                     if (parent != null)
                     {
-                        copyTransform.SetParent(parent, false);
+                        copy.transform.SetParent(parent, false);
                     }
                 }
                 finally
