@@ -98,6 +98,12 @@ namespace Player
             // chapter list and preview
             GameObject chapters = Node(canvas, "Chapters");
             Animator chaptersAnimator = Panel(chapters);
+            // awake at the start, then inactive while it is closed, so that its preview's OnEnable reads the
+            // language in force each time the list opens
+            AnimationClip[] chapterClips = chaptersAnimator.runtimeAnimatorController.animationClips;
+            AnimationClip hidden = Clip("Hidden", null, null, 0);
+            hidden.active = chapterClips[1].active = false;
+            chaptersAnimator.runtimeAnimatorController.animationClips = Array(chapterClips[0], chapterClips[1], hidden);
             GameObject chapterScroll = Node(Node(chapters, "Holder_Chapters"), "ChapterScroll");
             Add<ScrollRect>(chapterScroll);
             GameObject scrollObject = Node(chapterScroll, "Scroll");
@@ -142,7 +148,6 @@ namespace Player
             optionController.soundButton = Button(optionsObject, "SoundBtn").image;
             Listen(optionController.soundButton.GetComponent<Button>(), Call(optionController, "SetSound"));
             optionController.vibrateButton = Button(optionsObject, "VibrateBtn").image;
-            optionController.vibrateButton.sprite = optionController.sprtVibrateOn;
             Listen(optionController.vibrateButton.GetComponent<Button>(), Call(optionController, "SetVibrate"));
             optionController.curentlanguageImage = Image(Node(optionsObject, "CurrentLanguage"));
             GameObject languageHolder = Node(optionsObject, "Languages");
@@ -161,7 +166,7 @@ namespace Player
             Button(optionsObject, "RemoveAdsBtn", Call(aplikacija, "RemoveAds"));
             Button(optionsObject, "RestoreBtn", Call(aplikacija, "Restore"));
             Button(optionsObject, "CloseBtn", Call(menu, "PlayStopSingleAnimaton", optionsAnimator));
-            Listen(options, Call(aplikacija, "SoundClick"), Call(menu, "PlayOpenAnimation", optionsAnimator), Call(optionController, "ShowName", nameText));
+            Listen(options, Call(aplikacija, "SoundClick"), Call(menu, "PlayOpenAnimation", optionsAnimator), Call(optionController, "ShowName", nameText), Call(optionController, "SetStartVibrate"));
 
             // first start: language, then name
             GameObject startLanguage = Node(canvas, "StartLanguage");

@@ -26,7 +26,7 @@ namespace Amnesia.Tests
 
             Assert.Equal("Mia", GlobalVariables.strMyName);
             Assert.Equal(1, GlobalVariables.storyBook.GetCurrentNumOfChapter());
-            Assert.Equal("scene_2", GlobalVariables.storyBook.GetCurrentScene().nameScene);
+            Assert.Equal("scene_9", GlobalVariables.storyBook.GetCurrentScene().nameScene);
             Assert.Equal(8, GlobalVariables.storyBook.dicClothesType.Count);
             Assert.NotNull(Text("Canvas/Logo/LogoImage/Text"));
             Assert.Contains("sound menu_music", Engine.Events);
@@ -42,12 +42,16 @@ namespace Amnesia.Tests
             Assert.NotNull(Text("Canvas/StartLanguage/Title"));
             Assert.Null(Text("Canvas/Logo/LogoImage/Text"));
 
-            Tap("Canvas/StartLanguage/_en");
+            Tap("Canvas/StartLanguage/_ar");
             Assert.Null(Text("Canvas/StartLanguage/Title"));
-            Assert.Equal("_en", PlayerPrefs.GetString("choosenLanguage"));
+            Assert.Equal("_ar", PlayerPrefs.GetString("choosenLanguage"));
             Tap("Canvas/InsertName/ConfirmBtn");
             Assert.Equal("Player", GlobalVariables.strMyName);
             Assert.Contains(Engine.Errors, e => e.Contains("prazan string"));
+            Tap("Canvas/MainMenu/PlayBtn");
+            Assert.NotEqual("Choose a chapter", LanguageManager.chooseChapter);
+            Assert.Equal(LanguageManager.chooseChapter, Text(Preview + "/ChooseChapter"));
+            Assert.Equal(LanguageManager.contentText, Text(Preview + "/ContentText"));
 
             Start();
             Tap("Canvas/MainMenu/OptionsBtn");
@@ -156,10 +160,15 @@ namespace Amnesia.Tests
         {
             Returning("Mia");
             Start();
+            Tap("Canvas/MainMenu/PlayBtn");
+            Tap("Canvas/Chapters/BackBtn");
             Tap("Canvas/MainMenu/OptionsBtn");
             Tap("Canvas/Options/SoundBtn");
             Tap("Canvas/Options/VibrateBtn");
             Tap("Canvas/Options/Languages/_ar");
+            Tap("Canvas/Options/CloseBtn");
+            Tap("Canvas/MainMenu/PlayBtn");
+            Assert.Equal(LanguageManager.chooseChapter, Text(Preview + "/ChooseChapter"));
 
             Assert.Equal("sound_off", Object("Canvas/Options/SoundBtn").GetComponent<Image>().sprite.name);
             Assert.Equal(0, PlayerPrefs.GetInt("SoundOn", 1));
@@ -174,6 +183,9 @@ namespace Amnesia.Tests
             Assert.DoesNotContain("sound menu_music", Engine.Events);
             SoundManager.Vibrate();
             Assert.DoesNotContain("vibrate", Engine.Events);
+            Tap("Canvas/MainMenu/OptionsBtn");
+            Assert.Equal("vibrate_off", Object("Canvas/Options/VibrateBtn").GetComponent<Image>().sprite.name);
+            Tap("Canvas/Options/CloseBtn");
             Tap("Canvas/MainMenu/PlayBtn");
             Assert.Equal(ArabicSupport.ArabicFixer.Fix("الفصل", false, false) + " 1", Text(Preview + "/ChapterNumber"));
         }
@@ -265,6 +277,18 @@ namespace Amnesia.Tests
             Assert.Equal("NaN bounds: none, SpringManager without actor: none", Text("Canvas/MainMenu/TestTools/Report"));
             Tap("Canvas/MainMenu/TestTools/ResetData");
             Assert.False(PlayerPrefs.HasKey("myname"));
+
+            while (Text("Canvas/MainMenu/TestChapter/Text") != "Chapter 2")
+            {
+                Tap("Canvas/MainMenu/TestChapter");
+            }
+            Assert.Equal("9", Text("Canvas/MainMenu/TestCoshka/1/Text"));
+            Tap("Canvas/MainMenu/TestCoshka/1");
+            Assert.False(CanTap("Canvas/MainMenu/TestCoshkaItems/5"));
+            Tap("Canvas/MainMenu/TestCoshkaItems/4");
+            Run(2);
+            Assert.Equal("scene_9", Engine.ActiveSceneName);
+            Assert.StartsWith("The sun sets over the forest", Line());
         }
 
         [Fact]

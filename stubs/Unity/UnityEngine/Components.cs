@@ -16,6 +16,7 @@ namespace UnityEngine
         public object value;
         public float length;
         public float? alpha;
+        public bool? active;
         public AnimationEvent[] events = new AnimationEvent[0];
     }
 
@@ -131,6 +132,10 @@ namespace UnityEngine
                 {
                     SendMessage(e.functionName, e.argument);
                 }
+            }
+            if (ended.active.HasValue)
+            {
+                gameObject.SetActive(ended.active.Value);
             }
         }
 
