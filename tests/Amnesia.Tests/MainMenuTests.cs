@@ -278,7 +278,7 @@ namespace Amnesia.Tests
             Tap("Canvas/MainMenu/TestTools/ResetData");
             Assert.False(PlayerPrefs.HasKey("myname"));
 
-            while (Text("Canvas/MainMenu/TestChapter/Text") != "Chapter 2")
+            for (int i = 0; i < 3 && Text("Canvas/MainMenu/TestChapter/Text") != "Chapter 2"; i++)
             {
                 Tap("Canvas/MainMenu/TestChapter");
             }
