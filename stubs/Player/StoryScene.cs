@@ -13,8 +13,8 @@ namespace Player
 {
     static class StoryScene
     {
-        // the animator layers of the Anima2D actors: talking, and one per emotion of the story book
-        static readonly string[] actorLayers = { "Talk", "Face_Neutral", "Face_Smile", "Face_Sad", "Face_Angry", "Face_Surprise", "Face_Joy" };
+        // the animator layers of the Anima2D actors: talking, a man's hand in his pocket, and one per emotion of the story book
+        static readonly string[] actorLayers = { "Talk", "HandInPocket", "Face_Neutral", "Face_Smile", "Face_Sad", "Face_Angry", "Face_Surprise", "Face_Joy" };
 
         public static void Build()
         {

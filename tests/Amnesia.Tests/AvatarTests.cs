@@ -132,6 +132,9 @@ namespace Amnesia.Tests
             Tap("Canvas/Emotions/Smile");
             Animator hiro = Object("Actors/Hiro/Hiro").GetComponent<Animator>();
             Assert.Equal(1, hiro.GetLayerWeight(hiro.GetLayerIndex("Face_Smile")));
+            Object("Actors/Hiro/Hiro").GetComponent<ActorControl>().HandInPocket();
+            Run(0.1f);
+            Assert.Equal(1, hiro.GetLayerWeight(hiro.GetLayerIndex("HandInPocket")));
             Tap("Canvas/ActorMe");
             Assert.False(Active("Actors/Hiro/Hiro"));
             Assert.True(Active("Actors/Me/Me"));

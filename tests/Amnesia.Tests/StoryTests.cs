@@ -50,6 +50,10 @@ namespace Amnesia.Tests
             Assert.Equal(1, Layer("Hiro", "Face_Smile"));
             Assert.Equal(new Vector3(0, 0, 0), Object("Actors/Hiro").transform.localPosition);
             Assert.Equal(new Vector3(0, 50, 0), Object("Actors/Me").transform.localPosition);
+            // an animation event hides the speaker: the text box stays on the text actor
+            Object("Actor Camera").GetComponent<AnimationEventController>().SetActiveCurrentActor(0);
+            Assert.Equal(Talk + "Actor_Text/HolderTexBox/PositionTexBox/TextBox", Display.PathOf(UnityEngine.Object.FindObjectOfType<TextBox>().gameObject));
+            Assert.Empty(Line());
 
             PlayUntil("scene_2");
             Assert.Equal("After lunch, the class goes out to " + NL + "the court.", Line());

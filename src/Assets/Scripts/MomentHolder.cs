@@ -194,7 +194,7 @@ namespace Amnesia{
 		IEnumerator VideoEndedCheck()
 		{
 			yield return new WaitForSeconds (3);
-			while (videoPlayer.frame != (long)videoPlayer.frameCount) {
+			while (videoPlayer.frame != (long)videoPlayer.frameCount - 1) {
 				yield return null;
 			}
 			actorCamera.enabled = true;

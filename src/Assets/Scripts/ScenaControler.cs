@@ -49,6 +49,9 @@ namespace Amnesia
 
 		void Start()
 		{
+			if (_menuManager == null) {
+				return;
+			}
 			if (SceneManager.GetActiveScene().name == "MainMenu") {		
 				SetRemoveAds ();
 			} else {

@@ -27,7 +27,10 @@ public class PrivacyPolicyLoader : MonoBehaviour
     void Awake()
     {
         if (instance != null)
+        {
             Destroy(gameObject);
+            return;
+        }
         instance = this;
     }
     void Start()

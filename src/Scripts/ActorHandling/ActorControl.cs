@@ -258,8 +258,8 @@ namespace Amnesia
             if (this.isMan)
             {
                 singleLayer = "HandInPocket";
-                StopCoroutine("ChangeSingleWeightSmooth");
-                StartCoroutine("ChangeSingleWeightSmooth");
+                StopCoroutine("ChangeSingleWeightSmoothON");
+                StartCoroutine("ChangeSingleWeightSmoothON");
             }
         }
 
@@ -399,6 +399,7 @@ namespace Amnesia
             SetHairColor(GlobalVariables.GetAvatartHairColor());
             SetEyeColor(GlobalVariables.GetAvatartEyeColor().col);
             SetSkinColor(GlobalVariables.GetAvatartSkinColor().col);
+            SetLipsColor(GlobalVariables.GetAvatartLipsColor().col);
             SetClothes(GlobalVariables.GetAvatartClothesType().idClothes);
             SetAccessories(GlobalVariables.GetAvatartHairAccessories());
         }

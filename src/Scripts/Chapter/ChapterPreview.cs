@@ -29,6 +29,7 @@ namespace Amnesia
             if (instance != null)
             {
                 Destroy(this);
+                return;
             }
             instance = this;
             dicSpriteChapterThumb = new Dictionary<string, Sprite>();

@@ -1,4 +1,5 @@
-// Stand-in of UnityEngine.Video: a VideoPlayer plays its frameCount frames, one a frame, then stops.
+// Stand-in of UnityEngine.Video: a VideoPlayer plays its frameCount frames (indices 0 to frameCount - 1), one a
+// frame, then stops on the last.
 namespace UnityEngine.Video
 {
     public class VideoPlayer : Behaviour
@@ -32,7 +33,7 @@ namespace UnityEngine.Video
 
         internal override void EngineUpdate(float deltaTime)
         {
-            if (playing && ++frame >= (long)frameCount)
+            if (playing && ++frame >= (long)frameCount - 1)
             {
                 playing = false;
             }

@@ -380,7 +380,7 @@ namespace Amnesia
 		public GameObject GetActorForTextBox()
 		{
 			//Set proper actor:
-			GameObject actor_Text = GetActor("Actor_Text");
+			GameObject actor_Text = GetActor("Text");
 			actor_Text.GetComponent<CanvasGroup>().alpha = 1;
 			actor_Text.GetComponent<CanvasGroup>().blocksRaycasts = true;
 			actor_Text.GetComponent<CanvasGroup>().interactable = true;

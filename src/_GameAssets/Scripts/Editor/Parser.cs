@@ -213,6 +213,7 @@ namespace Amnesia
 						tempLine2.actions.Add(actionReward);
 						break;
 					case GlobalEnum.StoryItemType.Choices:
+					case GlobalEnum.StoryItemType.ChoicesQuest:
 						Line tempLine3 = ((Choices)tempStoryItem).question;
 						tempLine3.actions.Add(actionFB);
 						tempLine3.actions.Add(actionReward);

@@ -335,7 +335,7 @@ namespace Amnesia
 
         public int GetCurrentNumOfChapter()
         {
-            if (currentChapter > listChapter.Count)
+            if (currentChapter >= listChapter.Count)
             {
                 GlobalVariables.ResetStory();
             }
@@ -362,7 +362,7 @@ namespace Amnesia
         public void SetChaoterUnlock(StoryChapter data)
         {
             int index = listChapter.IndexOf(data);
-            if (index > 0)
+            if (index >= 0)
             {
                 SetChaoterUnlockAtIndex(index);
             }

@@ -89,7 +89,7 @@ public class NotificationLogic : MonoBehaviour
         {
             return dicNotifikacijeID[text];
         }
-        return 1112334; //default 
+        return 1112330; //default 
     }
 
     private int getSecond(string text)

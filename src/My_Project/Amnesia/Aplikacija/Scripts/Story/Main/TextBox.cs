@@ -113,6 +113,8 @@ namespace Amnesia
             btnNext.gameObject.SetActive(true);
             isShowTextProgress = false;
 
+            MomentHolder.instance.TextWritting(false);
+
             _actorManager.CurrentActorStopTalk();
 
             if (imgArrow != null)
