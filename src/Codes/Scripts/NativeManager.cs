@@ -271,7 +271,7 @@ public class NativeManager : MonoBehaviour
     #endregion
     public void LoadedNative(NativeAdTest nativeAd)
     {
-        if (nativeAd != null && nativeAd.GetComponent<NativeAdTest>().isLoaded)
+        if (nativeAd != null && nativeAd.isLoaded)
         {
 
             if (nativeAd.name == "NativeAdCover" || nativeAd.name == "NativeAdCover2")

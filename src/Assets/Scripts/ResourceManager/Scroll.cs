@@ -91,8 +91,7 @@ namespace Amnesia
 
         public GameObject AddButton()
         {
-            GameObject button;
-            button = Instantiate(buttonEmpty, buttonEmpty.transform.position, buttonEmpty.transform.rotation) as GameObject;
+            GameObject button = Instantiate(buttonEmpty, buttonEmpty.transform.position, buttonEmpty.transform.rotation);
             button.SetActive(true);
             button.transform.SetParent(transform);
             button.transform.localScale = buttonEmpty.transform.localScale;

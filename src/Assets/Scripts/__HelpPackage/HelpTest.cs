@@ -65,7 +65,7 @@ namespace Amnesia
 				if (go.GetComponent<SkinnedMeshRenderer> () != null) {
 					SkinnedMeshRenderer smr = go.GetComponent <SkinnedMeshRenderer> ();
 					if (float.IsNaN (smr.bounds.center.x)) {
-						return go.gameObject;
+						return go;
 					}
 				}
 				GameObject infinityError = CheckInfinityError (go);
@@ -83,7 +83,7 @@ namespace Amnesia
 				if (go.GetComponent<SpringManager> () != null) {
 					SpringManager sm = go.GetComponent <SpringManager> ();
 					if (sm.actorPosition == null) {
-						return go.gameObject;
+						return go;
 					}
 				}
 				GameObject springManager = CheckSpringManager (go);

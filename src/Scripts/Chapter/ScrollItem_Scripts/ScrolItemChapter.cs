@@ -196,7 +196,7 @@ namespace Amnesia
             else
             {
                 button.transform.Find("Slider/TextTime").GetComponent<TextMeshProUGUI>().text = notifScript.GetFormatedTime(unlockTime);
-                float progress = 1 - ((float)unlockTime / (float)notifScript.GetChapterDurationInSeconds(data.name));
+                float progress = 1 - ((float)unlockTime / notifScript.GetChapterDurationInSeconds(data.name));
                 progress = (progress < 0.05f) ? 0.05f : progress;
                 button.transform.Find("Slider").GetComponent<Slider>().value = progress;
                 if (unlockTime < 3600)

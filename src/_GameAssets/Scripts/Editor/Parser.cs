@@ -18,15 +18,15 @@ namespace Amnesia
 			foreach(XElement xmlChapter in chapters)
 			{
 				StoryChapter tempChapter = new StoryChapter();
-				tempChapter.name = xmlChapter.Attribute("name").Value.ToString();				
+				tempChapter.name = xmlChapter.Attribute("name").Value;				
 				GlobalEnum.ChapterStatus tempState = (GlobalEnum.ChapterStatus)GlobalEnum.GetEnumType(xmlChapter.Attribute("state").Value, typeof(GlobalEnum.ChapterStatus));
 
 				XElement nameNode = xmlChapter.Element("nameLanguages");
 				IEnumerable<XElement> nameChapter = nameNode.Elements("lang");
 				foreach(XElement eachName in nameChapter)
 				{
-					string tempLanguage = eachName.Attribute("langauge").Value.ToString();	
-					string tempName = eachName.Value.ToString();
+					string tempLanguage = eachName.Attribute("langauge").Value;	
+					string tempName = eachName.Value;
 					tempChapter.dicNameLanguages.Add(tempLanguage, tempName);
 				}
 
@@ -45,7 +45,7 @@ namespace Amnesia
 					IEnumerable<XElement> scenes = xmlChapter.Elements("scene");
 					foreach(XElement xmlScene in scenes)
 					{
-						string sceneName = xmlScene.Attribute("name").Value.ToString();
+						string sceneName = xmlScene.Attribute("name").Value;
 						StoryScene tempScene = new StoryScene();
 						tempScene.nameChapter = tempChapter.name;
 						tempScene.nameScene = sceneName;
@@ -82,8 +82,8 @@ namespace Amnesia
 				else
 				{
 					tempChapter.state = tempState;
-					tempChapter.linkgp = xmlChapter.Element("linkgp").Attribute("url").Value.ToString();
-					tempChapter.linkios = xmlChapter.Element("linkios").Attribute("url").Value.ToString();
+					tempChapter.linkgp = xmlChapter.Element("linkgp").Attribute("url").Value;
+					tempChapter.linkios = xmlChapter.Element("linkios").Attribute("url").Value;
 				}
 
 				GlobalVariables.storyBook.listChapter.Add(tempChapter);
@@ -117,8 +117,8 @@ namespace Amnesia
 				IEnumerable<XElement> nameNode = xmlActor.Elements("lang");
 				foreach(XElement eachName in nameNode)
 				{
-					string tempLanguage = eachName.Attribute("langauge").Value.ToString();	
-					string tempName = eachName.Value.ToString();
+					string tempLanguage = eachName.Attribute("langauge").Value;	
+					string tempName = eachName.Value;
 					tempActor.dicNames.Add(tempLanguage, tempName);
 				}
 
@@ -154,7 +154,7 @@ namespace Amnesia
 
 			foreach(XElement eachStoryItem in storyItems)
 			{
-				string type = eachStoryItem.Attribute("type").Value.ToString();	
+				string type = eachStoryItem.Attribute("type").Value;	
 				GlobalEnum.StoryItemType sit = (GlobalEnum.StoryItemType)GlobalEnum.GetEnumType(type, typeof(GlobalEnum.StoryItemType));
 				
 				StoryItem tempItem = null;
@@ -228,14 +228,14 @@ namespace Amnesia
 		private static Line GetLine(XElement xmlLine)
 		{
 			Line tempLine = new Line();
-			tempLine.actor = xmlLine.Attribute("actor").Value.ToString();
+			tempLine.actor = xmlLine.Attribute("actor").Value;
 			
-			tempLine.textLine = xmlLine.Value.ToString();
+			tempLine.textLine = xmlLine.Value;
 			tempLine.emotion = (GlobalEnum.ActorEmotion)GlobalEnum.GetEnumType(xmlLine.Attribute("emotion").Value, typeof(GlobalEnum.ActorEmotion));
 
 			if(xmlLine.Attribute("action") != null)
 			{
-				string[] tempActions = xmlLine.Attribute("action").Value.ToString().Split('#');
+				string[] tempActions = xmlLine.Attribute("action").Value.Split('#');
 				foreach(string eachAction in tempActions)
 				{
 					ActionStory tempActionStory = new ActionStory();
@@ -360,7 +360,7 @@ namespace Amnesia
 		private static Response GetResponse(XElement xmlResponse)
 		{
 			Response response = new Response();
-			response.index = int.Parse(xmlResponse.Attribute("index").Value.ToString());
+			response.index = int.Parse(xmlResponse.Attribute("index").Value);
 
 			IEnumerable<XElement> lines = xmlResponse.Elements("line");
 			foreach(XElement xmlLine in lines)
@@ -374,12 +374,12 @@ namespace Amnesia
 		private static Answer GetAnswer(XElement xmlAnswer)
 		{
 			Answer answer = new Answer();
-			answer.idResponse = int.Parse(xmlAnswer.Attribute("idResponse").Value.ToString());
-			answer.textAnswer = xmlAnswer.Value.ToString();
+			answer.idResponse = int.Parse(xmlAnswer.Attribute("idResponse").Value);
+			answer.textAnswer = xmlAnswer.Value;
 
 			if(xmlAnswer.Attribute("action") != null)
 			{
-				string[] tempActions = xmlAnswer.Attribute("action").Value.ToString().Split('#');
+				string[] tempActions = xmlAnswer.Attribute("action").Value.Split('#');
 				foreach(string eachAction in tempActions)
 				{
 					ActionStory tempActionStory = new ActionStory();
@@ -455,39 +455,39 @@ namespace Amnesia
 		
 		private static MyColor GetMyColor(XElement xmlColor)
 		{
-			string id = xmlColor.Attribute("id").Value.ToString();
+			string id = xmlColor.Attribute("id").Value;
 
-			int red = int.Parse(xmlColor.Attribute("red").Value.ToString());
-			int green = int.Parse(xmlColor.Attribute("green").Value.ToString());
-			int blue = int.Parse(xmlColor.Attribute("blue").Value.ToString());
+			int red = int.Parse(xmlColor.Attribute("red").Value);
+			int green = int.Parse(xmlColor.Attribute("green").Value);
+			int blue = int.Parse(xmlColor.Attribute("blue").Value);
 
 			if(xmlColor.Attribute("shader") != null)
-				return new MyColor(id, red, green, blue, xmlColor.Attribute("shader").Value.ToString());
+				return new MyColor(id, red, green, blue, xmlColor.Attribute("shader").Value);
 			else
 				return new MyColor(id, red, green, blue);
 		}
 		
 		private static HairType GetHairType(XElement xmlHair)
 		{
-			string id = xmlHair.Attribute("id").Value.ToString();
+			string id = xmlHair.Attribute("id").Value;
 			
-			string back = xmlHair.Attribute("back").Value.ToString();
-			string front = xmlHair.Attribute("front").Value.ToString();
-			string side = xmlHair.Attribute("side").Value.ToString();
+			string back = xmlHair.Attribute("back").Value;
+			string front = xmlHair.Attribute("front").Value;
+			string side = xmlHair.Attribute("side").Value;
 
 			return new HairType(id, back, front, side);
 		}
 
 		private static ClothesType GetClothesType(XElement xmlClothes)
 		{
-			string id = xmlClothes.Attribute("id").Value.ToString();		
-			string name = xmlClothes.Attribute("name").Value.ToString();			
+			string id = xmlClothes.Attribute("id").Value;		
+			string name = xmlClothes.Attribute("name").Value;			
 			return new ClothesType(id, name);
 		}
 		private static HairAccessories GetHairAccessories(XElement xmlAccessories)
 		{
-			string id = xmlAccessories.Attribute("id").Value.ToString();		
-			string name = xmlAccessories.Attribute("name").Value.ToString();			
+			string id = xmlAccessories.Attribute("id").Value;		
+			string name = xmlAccessories.Attribute("name").Value;			
 			return new HairAccessories(id, name);
 		}
 

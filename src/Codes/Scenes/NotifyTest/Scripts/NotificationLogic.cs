@@ -220,14 +220,14 @@ public class NotificationLogic : MonoBehaviour
         }
         if (second < 3600)
         {
-            int minute = (int)second / 60;
+            int minute = second / 60;
             int s = second % 60;
             return CheckBitNumber(minute) + ":" + CheckBitNumber(s) + " min";
         }
         else
         {
-            int hour = (int)second / 3600;
-            return hour + ":" + CheckBitNumber((int)((second % 3600) / 60)) + " h";
+            int hour = second / 3600;
+            return hour + ":" + CheckBitNumber((second % 3600) / 60) + " h";
         }
     }
     public string CheckBitNumber(int value)
