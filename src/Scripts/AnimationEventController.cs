@@ -74,7 +74,7 @@ namespace Amnesia
 
         public void SetActiveCurrentActor(int isShow)
         {
-            _actorManager.ShowCurrentActor(isShow == 1 ? true : false);
+            _actorManager.ShowCurrentActor(isShow == 1);
         }
 
         public void SoundOn(string clip)

@@ -40,7 +40,7 @@ namespace Amnesia
 
             if (SceneManager.GetActiveScene().name == "MainMenu")
             {
-                if ((PlayerPrefs.HasKey("ShowPopUpUpdate")))
+                if (PlayerPrefs.HasKey("ShowPopUpUpdate"))
                 {
                     GameObject.Find("Canvas").transform.Find("PopUp").GetComponent<PopUpManager>().ShowUpdate();
                     PlayerPrefs.DeleteKey("ShowPopUpUpdate");

@@ -37,8 +37,7 @@ public class NativeManager : MonoBehaviour
         outScreenParent = GameObject.Find("Canvas/NativeAdsMasterHolder").transform;
         scrollParent = GameObject.Find("Canvas/NativeAdsMasterHolder/NativeAdsScrollHolder").transform;
         Transform mainMenu = GameObject.Find("Canvas").transform.Find("MainMenu");
-        Transform nativeHolder = mainMenu.Find("NativeAdsHolder");
-        mainMenuHolder = nativeHolder;
+        mainMenuHolder = mainMenu.Find("NativeAdsHolder");
     }
     void Start()
     {
@@ -304,9 +303,8 @@ public class NativeManager : MonoBehaviour
 
                 if (!flag)
                 {
-                    int a = Amnesia.GlobalVariables.GetLastUnlockSceneIndex();
                     GameObject scehScroll = transform.Find("Chapters/Holder_Chapters/ChapterScroll/Scroll").gameObject;
-                    AddToScrollUI(scehScroll, a + 1);
+                    AddToScrollUI(scehScroll, Amnesia.GlobalVariables.GetLastUnlockSceneIndex() + 1);
                     scehScroll.GetComponent<Amnesia.Scroll>().ScrollToLast();
 
                 }

@@ -55,8 +55,6 @@ public class PrivacyPolicyLoader : MonoBehaviour
 
         XElement root = XElement.Parse(asset.ToString());
 
-        XElement resources = root.Element("resources");
-
         IEnumerable<XElement> strings = root.Elements("string");
 
         foreach (var item in strings)

@@ -412,7 +412,7 @@ namespace Amnesia
 
                 GameObject weapon = this.transform.Find("SpriteMeshes/Body/SPRITE_Me_Weapon").gameObject;
 
-                weapon.SetActive(onOff == "On" ? true : false);
+                weapon.SetActive(onOff == "On");
 
                 GlobalVariables.SetWeponBowOnMe(onOff);
             }
@@ -430,7 +430,7 @@ namespace Amnesia
 
                 GameObject weapon = this.transform.Find("BONE_Hips/BONE_Spine_1/BONE_Spine_2/BONE_Spine_3/BONE_Neck/BONE_Head/SPRITE_Hiroki_Slem").gameObject;
 
-                weapon.SetActive(onOff == "On" ? true : false);
+                weapon.SetActive(onOff == "On");
 
             }
             else

@@ -38,8 +38,8 @@ namespace Amnesia
             emotion = ActorEmotion.Neutral;
             clothes = "Default";
             hair = "Straight";
-            isAnima2D = isAnim == 1 ? true : false;
-            isTextOnMe = isText == 1 ? true : false;
+            isAnima2D = isAnim == 1;
+            isTextOnMe = isText == 1;
 
             dicEmoParameter = new Dictionary<string, List<string>>();
             dicNames = new Dictionary<string, string>();

@@ -219,7 +219,7 @@ namespace Amnesia
             }
             else
             {
-                return result = result + 1;
+                return result + 1;
             }
         }
 
@@ -366,8 +366,7 @@ namespace Amnesia
         {
             if (nameEmo != "null")
             {
-                Sprite[] sprites;
-                sprites = Resources.LoadAll<Sprite>(GlobalVariables.projectName + "/Texture/" + actor.texture);
+                Sprite[] sprites = Resources.LoadAll<Sprite>(GlobalVariables.projectName + "/Texture/" + actor.texture);
                 foreach (Sprite sprite in sprites)
                 {
                     if (sprite.name == actor.name.Replace("_Phone", string.Empty) + "_" + nameEmo) //NAJBITNIJE, dodao da skida _Phone takodje
@@ -391,8 +390,7 @@ namespace Amnesia
         {
             if (name != "null")
             {
-                Sprite[] sprites;
-                sprites = Resources.LoadAll<Sprite>(GlobalVariables.projectName + "/" + pathTexture);
+                Sprite[] sprites = Resources.LoadAll<Sprite>(GlobalVariables.projectName + "/" + pathTexture);
 
                 foreach (Sprite sprite in sprites)
                 {
@@ -500,8 +498,7 @@ namespace Amnesia
 
         public static Texture2D GetTexture2D(string texName)
         {
-            Texture2D texPng = (Texture2D)Resources.Load(projectName + "/Textures/" + texName);
-            return texPng;
+            return (Texture2D)Resources.Load(projectName + "/Textures/" + texName);
         }
 
         ////END CLASS GlobalVariables

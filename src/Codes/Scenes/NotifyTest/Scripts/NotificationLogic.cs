@@ -174,9 +174,7 @@ public class NotificationLogic : MonoBehaviour
         }
 
         string strTime = PlayerPrefs.GetString(chapterKey);
-        var pastTime = DateTime.Parse(strTime, null,
-                                      System.Globalization.DateTimeStyles.None);
-        return pastTime;
+        return DateTime.Parse(strTime, null, System.Globalization.DateTimeStyles.None);
     }
 
     public void SetChapterDuration(string chapterName, int sec)

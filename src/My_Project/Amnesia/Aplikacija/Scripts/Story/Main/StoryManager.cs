@@ -387,7 +387,7 @@ namespace Amnesia
 
         public void BallSetActive(string active)
         {
-            GameObject.Find("Canvas/Panel/Talk/BasketballMoving").SetActive(active == "On" ? true : false);
+            GameObject.Find("Canvas/Panel/Talk/BasketballMoving").SetActive(active == "On");
         }
 
         public void PaperAnimation()
@@ -461,16 +461,16 @@ namespace Amnesia
         public void Sentinel(string active)
         {
             GameObject _gameObject = GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel1");
-            _gameObject.SetActive(active == "On" ? true : false);
+            _gameObject.SetActive(active == "On");
             _gameObject = GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2");
-            _gameObject.SetActive(active == "On" ? true : false);
+            _gameObject.SetActive(active == "On");
         }
 
 
         public void ShowItem(string itemToShow, string active)
         {
             GameObject _gameObject = GameObject.Find("Canvas/Panel/Talk/ShowItem_" + itemToShow);
-            _gameObject.SetActive(active == "On" ? true : false);
+            _gameObject.SetActive(active == "On");
         }
     }
 }

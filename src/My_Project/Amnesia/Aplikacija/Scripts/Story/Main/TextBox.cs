@@ -331,8 +331,7 @@ namespace Amnesia
             if (_line == null)
                 return;
 
-            Color _col = colTextStart;           
-            textLine.color = _col;
+            textLine.color = colTextStart;
 
         }
     }
