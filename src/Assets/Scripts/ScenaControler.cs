@@ -148,8 +148,8 @@ namespace Amnesia
 		public void ShowInsertName()
 		{
 			Debug.Log ("Prikazujem screen za ubacivanje!!!");			
-			Animator animColor = transform.Find ("InsertName").GetComponent<Animator> ();
-			GetComponent<MenuManager> ().PlayOpenAnimation (animColor);
+			Animator animInsertName = transform.Find ("InsertName").GetComponent<Animator> ();
+			GetComponent<MenuManager> ().PlayOpenAnimation (animInsertName);
 		}
 
 		public void SetScrollChapters()

@@ -303,9 +303,9 @@ public class NativeManager : MonoBehaviour
 
                 if (!flag)
                 {
-                    GameObject scehScroll = transform.Find("Chapters/Holder_Chapters/ChapterScroll/Scroll").gameObject;
-                    AddToScrollUI(scehScroll, Amnesia.GlobalVariables.GetLastUnlockSceneIndex() + 1);
-                    scehScroll.GetComponent<Amnesia.Scroll>().ScrollToLast();
+                    GameObject chapterScroll = transform.Find("Chapters/Holder_Chapters/ChapterScroll/Scroll").gameObject;
+                    AddToScrollUI(chapterScroll, Amnesia.GlobalVariables.GetLastUnlockChapterIndex() + 1);
+                    chapterScroll.GetComponent<Amnesia.Scroll>().ScrollToLast();
 
                 }
 

@@ -128,15 +128,15 @@ namespace Amnesia
 
             if (listEmoToChange != null)
             {
-                foreach (string emoToChange in listEmoToChange)
+                foreach (string layerToChange in listEmoToChange)
                 {
 
                     wToChange = (wToChange > 1f) ? 1 : 0;
-                    SetEmoLayer(emoToChange, wToChange);
+                    SetEmoLayer(layerToChange, wToChange);
 
                     if (firstFrame)
                     {
-                        anim.SetTrigger("Trigger_" + emoToChange);
+                        anim.SetTrigger("Trigger_" + layerToChange);
                     }
                 }
 
@@ -146,15 +146,15 @@ namespace Amnesia
 
             if (listEmoCurrent != null)
             {
-                foreach (string emoCurrent in listEmoCurrent)
+                foreach (string layerCurrent in listEmoCurrent)
                 {
                     
                     wCurrent = (wCurrent < 0.01f) ? 0 : 1;
-                    SetEmoLayer(emoCurrent, wCurrent);
+                    SetEmoLayer(layerCurrent, wCurrent);
 
                     if (firstFrame)
                     {
-                        anim.SetTrigger("Trigger_" + emoCurrent);
+                        anim.SetTrigger("Trigger_" + layerCurrent);
                     }
                 }
 
@@ -167,14 +167,14 @@ namespace Amnesia
 
             yield return null;
             
-            foreach (string emoToChange in listEmoToChange)
+            foreach (string layerToChange in listEmoToChange)
             {
-                SetEmoLayer(emoToChange, 1);
+                SetEmoLayer(layerToChange, 1);
             }
 
-            foreach (string emoCurrent in listEmoCurrent)
+            foreach (string layerCurrent in listEmoCurrent)
             {
-                SetEmoLayer(emoCurrent, 0);
+                SetEmoLayer(layerCurrent, 0);
             }
             
             yield return null;

@@ -119,7 +119,7 @@ namespace Amnesia
                 case GlobalEnum.ChapterStatus.Lock:
                     if (GlobalVariables.strMyName == "TestericLock")
                     {
-                        GlobalVariables.storyBook.SetChaoterUnlock(data);
+                        GlobalVariables.storyBook.SetChapterUnlock(data);
                         scriptReference.OnStatusChange();
                     }
                     else if (SceneManager.GetActiveScene().name == "MainMenu")

@@ -176,7 +176,7 @@ namespace Amnesia
                 float spacing= GetComponent<HorizontalLayoutGroup>().spacing;
 
                 float leftPadding = GetComponent<HorizontalLayoutGroup>().padding.left;
-                float tempY = leftPadding;
+                float tempX = leftPadding;
                 float halfItemWidth = 0;
                 foreach (Transform child in transform)
                 {
@@ -186,7 +186,7 @@ namespace Amnesia
                         if (scrollItem.data.name != tempNameScrollTo)
                         {
                             halfItemWidth = child.GetComponent<RectTransform>().rect.width;
-                            tempY += halfItemWidth + spacing;
+                            tempX += halfItemWidth + spacing;
 
                             halfItemWidth = (child.GetComponent<RectTransform>().rect.width / 2);
                         }
@@ -200,13 +200,13 @@ namespace Amnesia
                         float itemwidth = child.GetComponent<RectTransform>().rect.width;
                         if (itemwidth > 0)
                         {
-                            tempY += -(itemwidth + spacing);
+                            tempX += -(itemwidth + spacing);
                         }
                     }
                 }
-                tempY = tempY + spacing - (halfItemWidth / 2);
-                Debug.Log("ScrollToPositionY : " + tempY);
-                GetComponent<RectTransform>().anchoredPosition = new Vector2(-tempY, GetComponent<RectTransform>().anchoredPosition.y);
+                tempX = tempX + spacing - (halfItemWidth / 2);
+                Debug.Log("ScrollToPositionX : " + tempX);
+                GetComponent<RectTransform>().anchoredPosition = new Vector2(-tempX, GetComponent<RectTransform>().anchoredPosition.y);
             }
         }
 

@@ -68,7 +68,7 @@ namespace Amnesia
         IEnumerator AddNativeAds()
         {   
             yield return null;
-            int tempIndexNative= GlobalVariables.GetLastUnlockSceneIndex();
+            int tempIndexNative= GlobalVariables.GetLastUnlockChapterIndex();
             GameObject.Find("Canvas").GetComponent<NativeManager>().AddToScrollUI(gameObject, tempIndexNative+1);
             yield return null;
             yield return null;

@@ -64,7 +64,7 @@ namespace Amnesia
                     case GlobalEnum.ChapterStatus.Lock:
                         if (GlobalVariables.strMyName == "TestericLock")
                         {
-                            GlobalVariables.storyBook.SetChaoterUnlock(data);
+                            GlobalVariables.storyBook.SetChapterUnlock(data);
                             OnStatusChange();
                         }
                         else if (SceneManager.GetActiveScene().name == "MainMenu")
@@ -186,7 +186,7 @@ namespace Amnesia
             
             if (unlockTime <= 0)
             {
-                GlobalVariables.storyBook.SetChaoterUnlock(data);
+                GlobalVariables.storyBook.SetChapterUnlock(data);
                 OnStatusChange();
                 if (ChapterPreview.instance != null)
                 {

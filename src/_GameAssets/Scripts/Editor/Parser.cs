@@ -401,54 +401,54 @@ namespace Amnesia
 			TextAsset textAsset = Resources.Load(GlobalVariables.projectName+"/XML/EditorCharacter") as TextAsset;
 			XElement xmlDoc = XElement.Parse(textAsset.ToString());
 			
-			IEnumerable<XElement> hairColors = xmlDoc.Elements("colorHair");
-			IEnumerable<XElement> hairC = hairColors.Elements("color");
-			foreach(XElement hair in hairC)
+			IEnumerable<XElement> groups = xmlDoc.Elements("colorHair");
+			IEnumerable<XElement> items = groups.Elements("color");
+			foreach(XElement item in items)
 			{
-				GlobalVariables.storyBook.AddHairColor(GetMyColor(hair));
+				GlobalVariables.storyBook.AddHairColor(GetMyColor(item));
 			}
 
-			hairColors = xmlDoc.Elements("colorSkin");
-			hairC = hairColors.Elements("color");
-			foreach(XElement hair in hairC)
+			groups = xmlDoc.Elements("colorSkin");
+			items = groups.Elements("color");
+			foreach(XElement item in items)
 			{
-				GlobalVariables.storyBook.AddSkinColor(GetMyColor(hair));
+				GlobalVariables.storyBook.AddSkinColor(GetMyColor(item));
 			}
 
-			hairColors = xmlDoc.Elements("colorEye");
-			hairC = hairColors.Elements("color");
-			foreach(XElement hair in hairC)
+			groups = xmlDoc.Elements("colorEye");
+			items = groups.Elements("color");
+			foreach(XElement item in items)
 			{
-				GlobalVariables.storyBook.AddEyeColor(GetMyColor(hair));
+				GlobalVariables.storyBook.AddEyeColor(GetMyColor(item));
 			}
 
-			hairColors = xmlDoc.Elements("colorLips");
-			hairC = hairColors.Elements("color");
-			foreach(XElement hair in hairC)
+			groups = xmlDoc.Elements("colorLips");
+			items = groups.Elements("color");
+			foreach(XElement item in items)
 			{
-				GlobalVariables.storyBook.AddLipsColor(GetMyColor(hair));
+				GlobalVariables.storyBook.AddLipsColor(GetMyColor(item));
 			}
          
 			//hairType
-			hairColors = xmlDoc.Elements("hairType");
-			hairC = hairColors.Elements("hair");
-			foreach(XElement hair in hairC)
+			groups = xmlDoc.Elements("hairType");
+			items = groups.Elements("hair");
+			foreach(XElement item in items)
 			{
-				GlobalVariables.storyBook.AddHairType(GetHairType(hair));
+				GlobalVariables.storyBook.AddHairType(GetHairType(item));
 			}
 
-			hairColors = xmlDoc.Elements("clothesType");
-			hairC = hairColors.Elements("clothes");
-			foreach(XElement hair in hairC)
+			groups = xmlDoc.Elements("clothesType");
+			items = groups.Elements("clothes");
+			foreach(XElement item in items)
 			{
-				GlobalVariables.storyBook.AddClothesType(GetClothesType(hair));
+				GlobalVariables.storyBook.AddClothesType(GetClothesType(item));
 			}
 
-			hairColors = xmlDoc.Elements("hairAccessories");
-			hairC = hairColors.Elements("accessories");
-			foreach(XElement hair in hairC)
+			groups = xmlDoc.Elements("hairAccessories");
+			items = groups.Elements("accessories");
+			foreach(XElement item in items)
 			{
-				GlobalVariables.storyBook.AddHairAccessories(GetHairAccessories(hair));
+				GlobalVariables.storyBook.AddHairAccessories(GetHairAccessories(item));
 			}
 
 		}

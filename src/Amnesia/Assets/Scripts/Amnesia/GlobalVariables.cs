@@ -43,7 +43,7 @@ namespace Amnesia
                 {
                     if (PlayerPrefs.HasKey("Finished_" + i))
                     {
-                        storyBook.SetChaoterUnlockAtIndex(i);
+                        storyBook.SetChapterUnlockAtIndex(i);
                     }
                 }
             }
@@ -106,9 +106,9 @@ namespace Amnesia
         }
         //END SetStoryBook
 
-        public static int GetLastUnlockSceneIndex()
+        public static int GetLastUnlockChapterIndex()
         {
-            int lastUnlockedScene = 0;
+            int lastUnlockedChapter = 0;
             for (int i = 0; i < storyBook.listChapter.Count; i++)
             {
                 StoryChapter story = storyBook.listChapter[i];
@@ -116,13 +116,13 @@ namespace Amnesia
                 {
                     break;
                 }
-                lastUnlockedScene = i;
+                lastUnlockedChapter = i;
                 if (story.state == ChapterStatus.FreeToUnlock)
                 {
                     break;
                 }
             }
-            return lastUnlockedScene;
+            return lastUnlockedChapter;
         }
 
         public static void ResetStory()

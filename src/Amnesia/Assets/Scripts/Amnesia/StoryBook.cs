@@ -359,12 +359,12 @@ namespace Amnesia
             return currentAnswerIndex;
         }
 
-        public void SetChaoterUnlock(StoryChapter data)
+        public void SetChapterUnlock(StoryChapter data)
         {
             int index = listChapter.IndexOf(data);
             if (index >= 0)
             {
-                SetChaoterUnlockAtIndex(index);
+                SetChapterUnlockAtIndex(index);
             }
         }
 
@@ -378,7 +378,7 @@ namespace Amnesia
             }
         }
 
-        public void SetChaoterUnlockAtIndex(int index)
+        public void SetChapterUnlockAtIndex(int index)
         {
             SetChapterStatus(index, ChapterStatus.Unlock);
         }
