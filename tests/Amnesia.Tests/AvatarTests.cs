@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Amnesia.Tests
 {
-    // Job 9 (character editor) and job 17 (actor test scene), and the avatar rules they rest on.
+    // The character editor and the actor test scene, and the avatar rules they rest on.
     public class AvatarTests : PlayTest
     {
         const string Lists = "Canvas/Editor/Lists/";

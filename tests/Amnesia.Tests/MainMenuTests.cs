@@ -9,7 +9,7 @@ using static Amnesia.GlobalEnum;
 
 namespace Amnesia.Tests
 {
-    // Jobs 1-4, 10-13 and 16 on MainMenu, and the rules they rest on.
+    // The start and first start, the chapter list and playing a chapter, options, privacy policy, links, purchases and ads, and the tester tools on MainMenu, and the rules they rest on.
     public class MainMenuTests : PlayTest
     {
         const string Items = "Canvas/Chapters/Holder_Chapters/ChapterScroll/Scroll/ButtonEmpty(Clone)";

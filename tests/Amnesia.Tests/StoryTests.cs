@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Amnesia.Tests
 {
-    // Jobs 5-8, 14 and 15 in the story scenes and on EndMenu, and the rules they rest on.
+    // Reading, choices, story actions, moments and scene details in the story scenes, the end of a chapter on EndMenu, and the rules they rest on.
     public class StoryTests : PlayTest
     {
         const string Talk = "Canvas/Panel/Talk/";
